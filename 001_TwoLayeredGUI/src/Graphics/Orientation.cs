@@ -1,0 +1,11 @@
+namespace TwoLayeredGUI.Graphics
+{
+    /// <summary>
+    /// Horizontal or vertical direction for graphical elements.
+    /// </summary>
+    public enum Orientation
+    {
+        Horizontal,
+        Vertical,
+    }
+}

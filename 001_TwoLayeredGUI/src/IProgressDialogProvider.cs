@@ -1,0 +1,10 @@
+namespace TwoLayeredGUI
+{
+    /// <summary>
+    /// Creates one progress dialog controller from the given settings.
+    /// </summary>
+    public interface IProgressDialogProvider
+    {
+        IProgressDialogController Create(ProgressDialogSettings settings);
+    }
+}
