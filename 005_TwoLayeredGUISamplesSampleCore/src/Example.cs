@@ -56,7 +56,7 @@ namespace TwoLayeredGUI.Samples.SampleCore
                 "Do you really want to answer this question?",
                 ButtonDef.YesButton, ButtonDef.NoButton);
             result.Headline = "You have encountered a question.";
-            result.ControlButtonLayout = ControlButtonLayout.HorizontalMajor;
+            result.ControlButtonLayout = ControlButtonLayout.BottomCenter;
             result.CanRememberChoice = true;
             return result;
         }
@@ -161,7 +161,7 @@ namespace TwoLayeredGUI.Samples.SampleCore
                 MessageBoxSettings.Confirmation,
                 "Do you really want to answer this question?",
                 ButtonDef.YesButton, ButtonDef.NoButton);
-            result.ControlButtonLayout = ControlButtonLayout.VerticalMajor;
+            result.ControlButtonLayout = ControlButtonLayout.RightSide;
             result.CanRememberChoice = true;
             return result;
         }
@@ -199,7 +199,7 @@ namespace TwoLayeredGUI.Samples.SampleCore
                 },
                 new StringValue(new AccessString("Last name:"))
             );
-            result.ControlButtonLayout = ControlButtonLayout.VerticalMajor;
+            result.ControlButtonLayout = ControlButtonLayout.RightSide;
             return result;
         }
 
@@ -224,7 +224,7 @@ namespace TwoLayeredGUI.Samples.SampleCore
                 new SingleValue(new AccessString("Single:", 'n')),
                 enumerationValue
             );
-            result.ControlButtonLayout = ControlButtonLayout.HorizontalMajor;
+            result.ControlButtonLayout = ControlButtonLayout.BottomCenter;
             return result;
         }
 
@@ -450,7 +450,7 @@ namespace TwoLayeredGUI.Samples.SampleCore
         public static FileDialogSettings GetOpenFileDialog()
         {
             FileDialogSettings result = new FileDialogSettings();
-            result.Mode = FileDialogMode.OpenFile;
+            result.Mode = FileDialogMode.Open;
             result.Title = "Open File Example";
             result.Filters.AddRange(GetExampleFileFilters());
             return result;
@@ -462,7 +462,7 @@ namespace TwoLayeredGUI.Samples.SampleCore
         public static FileDialogSettings GetSaveFileDialog()
         {
             FileDialogSettings result = new FileDialogSettings();
-            result.Mode = FileDialogMode.SaveFile;
+            result.Mode = FileDialogMode.Save;
             result.Title = "Save File Example";
             result.Filters.AddRange(GetExampleFileFilters());
             return result;

@@ -68,7 +68,7 @@ namespace TwoLayeredGUI.Wizard
 			return page;
 		}
 
-		public static Type GetPageSettingsType(Type pageType)
+		public static Type GetPageSettingsType(this Type pageType)
 		{
 			if (pageType == null)
 				throw new ArgumentNullException("pageType");
@@ -100,7 +100,7 @@ namespace TwoLayeredGUI.Wizard
 		/// that fits any settings type.
 		/// </summary>
 		[SuppressMessage("Microsoft.Design", "CA1004:GenericMethodsShouldProvideTypeParameter", Justification = "There is no meaningful typed parameter that would imply the generic argument for this method.")]
-		public static Type[] GetPageGuiFactorySettingsTypes<TGui>(Type factoryType)
+		public static Type[] GetPageGuiFactorySettingsTypes<TGui>(this Type factoryType)
 		{
 			if (factoryType == null)
 				throw new ArgumentNullException("factoryType");

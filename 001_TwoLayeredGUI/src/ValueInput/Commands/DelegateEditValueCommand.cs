@@ -34,7 +34,7 @@ namespace TwoLayeredGUI.ValueInput.Commands {
 		/// <param name="displayName">The display name for this command.</param>
 		/// <param name="infoText">Contextual information text for this command.</param>
 		/// <param name="icon">The icon for this command.</param>
-		public DelegateEditValueCommand(EditValueFunc<T> invokeEditor, AccessString displayName, string infoText, IBitmapProvider icon)
+		public DelegateEditValueCommand(EditValueFunc<T> invokeEditor, AccessString displayName, string infoText = null, IBitmapProvider icon = null)
 			:base(displayName, infoText, icon) {
 			this.invokeEditorFunc = invokeEditor;
 		}
