@@ -110,6 +110,15 @@ namespace TwoLayeredGUI
         }
 
         /// <summary>
+        /// Whether the button confirms the input of its dialog box, so that it is disabled while
+        /// that input is invalid.
+        /// </summary>
+        public bool RequiresValidInput
+        {
+            get { return kind == DefaultButtonKind.Ok || kind == DefaultButtonKind.Yes || kind == DefaultButtonKind.Save || kind == DefaultButtonKind.Finish; }
+        }
+
+        /// <summary>
         /// Copies the definition; the copy has no change listeners.
         /// </summary>
         public object Clone()

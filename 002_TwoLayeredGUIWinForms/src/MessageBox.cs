@@ -199,7 +199,7 @@ namespace TwoLayeredGUI.WinForms
 
       public static ButtonDef Show(BasicSettings basicSettings, MessageBoxSettings settings)
       {
-         return Show(basicSettings, settings, null);
+         return Show(basicSettings, settings, (Action<Form>)null);
       }
 
       public static ButtonDef Show(MessageBoxSettings settings)

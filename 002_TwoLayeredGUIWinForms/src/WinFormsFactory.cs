@@ -1368,10 +1368,10 @@ namespace TwoLayeredGUI.WinForms
                AutoSizeMode = AutoSizeMode.GrowAndShrink };
          }
 
-         // Apply is shown as a toggle only when no Preview button is defined. If Preview is
-         // present, Apply stays a plain push button.
+         // ShowDetails is shown as a toggle only when no HideDetails button is defined. If
+         // HideDetails is present, ShowDetails stays a plain push button.
          bool applyIsToggle = !settings.ControlButtons.ButtonKindList.Any(
-            btnKind => btnKind == DefaultButtonKind.Preview);
+            btnKind => btnKind == DefaultButtonKind.HideDetails);
 
          Size minSize = WinFormsUtilities.GetMinButtonSize(basicSettings);
          var ctlList = new DefinedControl[settings.ControlButtons.Count];
@@ -1379,7 +1379,7 @@ namespace TwoLayeredGUI.WinForms
          {
             ButtonDef btn = settings.ControlButtons[i];
             Control currentCtl;
-            if (applyIsToggle && btn.Kind == DefaultButtonKind.Apply)
+            if (applyIsToggle && btn.Kind == DefaultButtonKind.ShowDetails)
             {
                currentCtl = btn.CreateToggleControl(basicSettings);
             }
@@ -1419,14 +1419,14 @@ namespace TwoLayeredGUI.WinForms
 
          switch (settings.ControlButtonLayout)
          {
-            case ControlButtonLayout.HCenter:
+            case ControlButtonLayout.BottomCenter:
                return new HCenterButtonBar(maxSize.Width, basicSettings,
                   from btn in ctlList select btn.Control)
                {
                   Width = maxSize.Width
                };
 
-            case ControlButtonLayout.Bottom:
+            case ControlButtonLayout.BottomRight:
                // In the Bottom layout, buttons with a negative Group go to the left-aligned block
                // and the rest to the right-aligned block. The Side layout puts the non-negative
                // groups at the top instead.
@@ -1437,7 +1437,7 @@ namespace TwoLayeredGUI.WinForms
                   Width = maxSize.Width
                };
 
-            case ControlButtonLayout.Side:
+            case ControlButtonLayout.RightSide:
                // The Side bar wraps buttons into columns limited by the height. Its width is still
                // set from maxSize.Width.
                return new SideButtonBar(maxSize.Height, basicSettings,
@@ -1542,7 +1542,7 @@ namespace TwoLayeredGUI.WinForms
       /// <param name="defaultFont">The font used when 
       /// font name and type is not specified in <paramref name="font"/>.</param>
       /// <returns>The font, which has to be disposed by the caller.</returns>
-      public static Font CreateFont(this Graphics.Font font, Font defaultFont)
+      public static Font CreateFont(this TwoLayeredGUI.Graphics.Font font, Font defaultFont)
       {
          if (font == null)
             throw new ArgumentNullException("font");
@@ -1599,7 +1599,7 @@ namespace TwoLayeredGUI.WinForms
       /// <param name="moreControls">More controls. When any one of these controls is disposed,
       /// the font will also be disposed.</param>
       /// <returns>The font that has been associated with the controls.</returns>
-      public static Font CreateFontForControls(this Graphics.Font font, Font defaultFont,
+      public static Font CreateFontForControls(this TwoLayeredGUI.Graphics.Font font, Font defaultFont,
          Control control, params Control[] moreControls)
       {
          if (control == null)
@@ -1917,7 +1917,7 @@ namespace TwoLayeredGUI.WinForms
                }
                break;
 
-            case ValueKind.Enumeration:
+            case ValueKind.Enum:
                {
                   // EnumInputFactory is generic in the value type, which is only known at run
                   // time. It is closed over input.ValueType and created by reflection, so the

@@ -115,7 +115,7 @@ namespace TwoLayeredGUI.WinForms
 		/// </param>
 		/// <returns>
 		/// The corresponding <see cref="DialogResult"/> value:
-		/// <see cref="DialogResult.OK"/> for <see cref="DefaultButtonKind.OK"/>
+		/// <see cref="DialogResult.OK"/> for <see cref="DefaultButtonKind.Ok"/>
 		/// and <see cref="DefaultButtonKind.Close"/>,
 		/// <see cref="DialogResult.Cancel"/> for <see cref="DefaultButtonKind.Cancel"/>,
 		/// <see cref="DialogResult.Abort"/> for <see cref="DefaultButtonKind.Abort"/>,
@@ -132,7 +132,7 @@ namespace TwoLayeredGUI.WinForms
 		{
 			switch (kind)
 			{
-				case DefaultButtonKind.OK:
+				case DefaultButtonKind.Ok:
 				// Close and OK both map to DialogResult.OK, so a caller cannot tell them apart
 				// from the result.
 				case DefaultButtonKind.Close:
@@ -481,7 +481,7 @@ namespace TwoLayeredGUI.WinForms
 		/// <paramref name="sizeType"/> is not a defined value or
 		/// <paramref name="width"/> is less than zero.
 		/// </exception>
-		public static void SetColumnStyle(this ColumnStyle style, SizeType sizeType, float width)
+		public static void SetColumnStyle(this ColumnStyle style, SizeType sizeType, float width = 0)
 		{
 			if (style == null)
 				throw new ArgumentNullException("style");

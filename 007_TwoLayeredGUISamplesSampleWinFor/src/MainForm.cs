@@ -16,6 +16,7 @@ using TwoLayeredGUI.WinForms.Wizard;
 using TwoLayeredGUI.WinForms.FileSystem;
 using FlowItem = TwoLayeredGUI.Samples.SampleCore.Example.FlowItem;
 using Person = TwoLayeredGUI.Samples.SampleCore.Example.Person;
+using Font = System.Drawing.Font;
 
 namespace TwoLayeredGUI.Samples.SampleWinFormsFrontend
 {

@@ -248,7 +248,7 @@ namespace TwoLayeredGUI.WinForms.FileSystem
                     {
                         // The list is returned as it stands, and can be empty if the user removed
                         // everything; null means cancel.
-                        if (dialog.ShowDialog().Kind == DefaultButtonKind.OK)
+                        if (dialog.ShowDialog().Kind == DefaultButtonKind.Ok)
                             return listBox.Items.OfType<string>().ToArray();
 
                         return null;

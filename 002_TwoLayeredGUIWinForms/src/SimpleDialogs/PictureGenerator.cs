@@ -18,7 +18,7 @@ namespace TwoLayeredGUI.WinForms.SimpleDialogs
     {
     }
 
-    protected override UpdateableLabeledElement<Control> CreateElement (Graphics.BasicSettings basicSettings, DialogElement element, Control labelElement, LabeledElement<Control>[] childElements)
+    protected override UpdateableLabeledElement<Control> CreateElement (TwoLayeredGUI.Graphics.BasicSettings basicSettings, DialogElement element, Control labelElement, LabeledElement<Control>[] childElements)
     {
       PictureElement picElement = (PictureElement)element;
       var picBox = new PictureBox { AutoSize = true };
@@ -69,7 +69,7 @@ namespace TwoLayeredGUI.WinForms.SimpleDialogs
               }
               // A null provider leaves the control without an image; UpdateSize then falls back to
               // zero for a derived dimension.
-              var bitmapProvider = (Graphics.IBitmapProvider)changedInfo.NewValue;
+              var bitmapProvider = (TwoLayeredGUI.Graphics.IBitmapProvider)changedInfo.NewValue;
               if (bitmapProvider != null) Control.Image = WinFormsUtilities.LoadBitmap (bitmapProvider);
 
               // update size

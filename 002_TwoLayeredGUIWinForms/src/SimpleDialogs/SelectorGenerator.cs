@@ -19,7 +19,7 @@ namespace TwoLayeredGUI.WinForms.SimpleDialogs
     {
     }
 
-    protected override UpdateableLabeledElement<Control> CreateElement (Graphics.BasicSettings basicSettings, DialogElement element, Control labelElement, LabeledElement<Control>[] childElements)
+    protected override UpdateableLabeledElement<Control> CreateElement (TwoLayeredGUI.Graphics.BasicSettings basicSettings, DialogElement element, Control labelElement, LabeledElement<Control>[] childElements)
     {
       SelectorElementBase selectorElement = (SelectorElementBase)element;
 
@@ -80,19 +80,19 @@ namespace TwoLayeredGUI.WinForms.SimpleDialogs
       {
         switch (info.Change)
         {
-          case ListChangeKind.AddedItem:
+          case ListChangeKind.ItemInserted:
             int newIndex = ((ListItemChangeNotificationInfo)info).Index;
             // The model already holds the new item, so it is read from the same index.
             Control.Items.Insert (newIndex, DialogElement.Items[newIndex]);
             break;
-          case ListChangeKind.RemovedItem:
+          case ListChangeKind.ItemRemoved:
             Control.Items.RemoveAt (((ListItemChangeNotificationInfo)info).Index);
             break;
-          case ListChangeKind.ChangedItem:
+          case ListChangeKind.ItemReplaced:
             int changedIndex = ((ListItemChangeNotificationInfo)info).Index;
             Control.Items[changedIndex] = DialogElement.Items[changedIndex];
             break;
-          case ListChangeKind.ChangedList:
+          case ListChangeKind.ListChanged:
             RefreshList ();
             break;
         }

@@ -17,7 +17,7 @@ namespace TwoLayeredGUI.WinForms.SimpleDialogs
     {
     }
 
-    protected override UpdateableLabeledElement<Control> CreateElement (Graphics.BasicSettings basicSettings, DialogElement element, Control labelElement, LabeledElement<Control>[] childElements)
+    protected override UpdateableLabeledElement<Control> CreateElement (TwoLayeredGUI.Graphics.BasicSettings basicSettings, DialogElement element, Control labelElement, LabeledElement<Control>[] childElements)
     {
       TextElement textElement = (TextElement)element;
       var textLabel = new Label()

@@ -18,7 +18,7 @@ namespace TwoLayeredGUI.WinForms.SimpleDialogs
     {
     }
 
-    protected override UpdateableLabeledElement<Control> CreateElement (Graphics.BasicSettings basicSettings, DialogElement element, Control labelElement, LabeledElement<Control>[] childElements)
+    protected override UpdateableLabeledElement<Control> CreateElement (TwoLayeredGUI.Graphics.BasicSettings basicSettings, DialogElement element, Control labelElement, LabeledElement<Control>[] childElements)
     {
       TextInputElement textInputElement = (TextInputElement)element;
       var textBox = new TextBox()

@@ -18,7 +18,7 @@ namespace TwoLayeredGUI.WinForms.SimpleDialogs
     {
     }
 
-    protected override UpdateableLabeledElement<Control> CreateElement (Graphics.BasicSettings basicSettings, DialogElement element, Control labelElement,
+    protected override UpdateableLabeledElement<Control> CreateElement (TwoLayeredGUI.Graphics.BasicSettings basicSettings, DialogElement element, Control labelElement,
         LabeledElement<Control>[] childElements)
     {
       ToggleElement toggleElement = (ToggleElement)element;

@@ -45,7 +45,7 @@ namespace TwoLayeredGUI.WinForms.SimpleDialogs
       if (newLabelElement != null) labelPanel.Controls.Add (newLabelElement);
     }
     
-    protected override Graphics.BasicSettings DefaultBasicSettings
+    protected override TwoLayeredGUI.Graphics.BasicSettings DefaultBasicSettings
     {
       get { return WinFormsUtilities.DefaultBasicSettings; }
     }

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using TwoLayeredGUI.Graphics;
 using TwoLayeredGUI.Wizard;
-using MWUtilities = TwoLayeredGUI.WinForms.Graphics.ManagedWindowsGraphicsUtilities;
+using Font = System.Drawing.Font;
 
 namespace TwoLayeredGUI.WinForms.Wizard {
 	/// <summary>

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using TwoLayeredGUI.Graphics;
 using TwoLayeredGUI.Wizard;
 using WWU = TwoLayeredGUI.WinForms.Wizard.WinFormsWizardUtilities;
-using MWGU = TwoLayeredGUI.WinForms.Graphics.ManagedWindowsGraphicsUtilities;
 using TwoLayeredGUI.WinForms.Graphics;
 
 namespace TwoLayeredGUI.WinForms.Wizard
