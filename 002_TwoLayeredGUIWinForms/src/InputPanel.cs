@@ -47,6 +47,10 @@ namespace TwoLayeredGUI.WinForms
                 var descriptor = descriptors[i];
                 var errorLabel = new Label { AutoSize = true, ForeColor = Color.Red, UseMnemonic = false, Visible = false, Anchor = AnchorStyles.Left };
                 descriptor.EditorControl.Anchor = AnchorStyles.Left | AnchorStyles.Right;
+                // An editor that reports a preferred height below its own, as Mono's NumericUpDown
+                // does, keeps the size it was created with.
+                if (descriptor.EditorControl.PreferredSize.Height < descriptor.EditorControl.Height)
+                    descriptor.EditorControl.AutoSize = false;
                 if (descriptor.HasLabel)
                 {
                     descriptor.LabelControl.Anchor = AnchorStyles.Left;

@@ -104,13 +104,14 @@ namespace TwoLayeredGUI.WinForms.Wizard {
 					// Connect events for display closing.
 					display.WizardCompleted += delegate {
 						// Setting DialogResult on a modal form closes it, and leavingDialog keeps
-						// the Closing handler from clearing the wizard a second time.
-						currentDialog.DialogResult = DialogResult.OK;
+						// the Closing handler from clearing the wizard a second time. It is set
+						// first, because Mono raises Closing from within the DialogResult setter.
 						leavingDialog = true;
+						currentDialog.DialogResult = DialogResult.OK;
 					};
 					display.WizardCanceled += delegate {
-						currentDialog.DialogResult = DialogResult.Cancel;
 						leavingDialog = true;
+						currentDialog.DialogResult = DialogResult.Cancel;
 					};
 
 					// Size the dialog.
