@@ -160,7 +160,7 @@ namespace TwoLayeredGUI.Gtk
                     {
                         //When this kind of button is activated, notify the containing window that its
                         //detail area should be shown or hidden.
-                        case DefaultButtonKind.Details:
+                        case DefaultButtonKind.ShowDetails:
                             if (buttonWindow != null)
                                 buttonWindow.DetailsVisible = this.Active;
 
@@ -180,7 +180,7 @@ namespace TwoLayeredGUI.Gtk
             // buttons ignore it.
             switch (definition.Kind)
             {
-                case DefaultButtonKind.Details:
+                case DefaultButtonKind.ShowDetails:
                     // Setting Active here does not raise Clicked, so wasClicked stays false and no
                     // feedback loop to the window starts.
                     this.Active = detailsShown;

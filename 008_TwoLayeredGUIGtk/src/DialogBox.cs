@@ -140,8 +140,8 @@ namespace TwoLayeredGUI.Gtk
             //The layout of the buttons within the containing window depends upon the layout mode.
             switch (settings.ControlButtonLayout)
             {
-                case ControlButtonLayout.OneRow:
-                case ControlButtonLayout.TwoRows:
+                case ControlButtonLayout.BottomRight:
+                case ControlButtonLayout.BottomCenter:
                     //Create the wrapper for the buttons and add it at the bottom.
                     var footerMargins = new Alignment(0, 0, 1, 1);
                     footerMargins.Add(buttonContainer);
@@ -153,7 +153,7 @@ namespace TwoLayeredGUI.Gtk
 
                     break;
 
-                case ControlButtonLayout.TwoColumns:
+                case ControlButtonLayout.RightSide:
                     //Put the buttons on the far right side.
                     var sideMargins = new Alignment(0, 0, 1, 1);
                     sideMargins.Add(buttonContainer);

@@ -47,7 +47,7 @@ namespace TwoLayeredGUI.Gtk
             if (icon != null)
                 icon.Dispose();
 
-            GC.SuppressFinalize(this);
+            System.GC.SuppressFinalize(this);
             base.Dispose();
         }
 

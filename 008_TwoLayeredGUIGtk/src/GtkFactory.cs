@@ -43,11 +43,11 @@ namespace TwoLayeredGUI.Gtk {
 				// Only the layout's flow direction gets a maximum. The other one stays zero, which
 				// the size request treats as no limit.
 				switch (layout) {
-				case ControlButtonLayout.TopRightCorner:
-				case ControlButtonLayout.BottomRightCorner:
+				case ControlButtonLayout.BottomCenter:
+				case ControlButtonLayout.BottomRight:
 					maxWidth = Convert.ToInt32(basicSettings.MaxWindowWidth);
 					break;
-				case ControlButtonLayout.LeftSidebar:
+				case ControlButtonLayout.RightSide:
 					maxHeight = Convert.ToInt32(basicSettings.MaxWindowHeight);
 					break;
 				default:
@@ -74,7 +74,7 @@ namespace TwoLayeredGUI.Gtk {
 			public ButtonBar(IntPtr raw): base(raw) {
 				this.WidgetFlags |= Gtk.WidgetFlags.NoWindow;
 				this.basicSettings = GtkUtilities.DefaultBasicSettings;
-				this.layout = ControlButtonLayout.BottomRightCorner;
+				this.layout = ControlButtonLayout.BottomRight;
 				this.buttons = new LinkedFlowItem<Gtk.Widget>[0];
 			}
 			
@@ -100,15 +100,15 @@ namespace TwoLayeredGUI.Gtk {
 				}
 				
 				switch (layout) {
-				case ControlButtonLayout.BottomRightCorner:
-					flowManager.Alignment = FlowAlignment.Right;
+				case ControlButtonLayout.BottomRight:
+					flowManager.Alignment = FlowAlignment.End;
 					flowManager.Orientation = FlowOrientation.Horizontal;
 					break;
-				case ControlButtonLayout.TopRightCorner:
-					flowManager.Alignment = FlowAlignment.Left;
+				case ControlButtonLayout.BottomCenter:
+					flowManager.Alignment = FlowAlignment.Start;
 					flowManager.Orientation = FlowOrientation.Horizontal;
 					break;
-				case ControlButtonLayout.LeftSidebar:
+				case ControlButtonLayout.RightSide:
 					flowManager.Alignment = FlowAlignment.Center;
 					flowManager.Orientation = FlowOrientation.Vertical;
 					break;
@@ -117,7 +117,7 @@ namespace TwoLayeredGUI.Gtk {
 				// The sidebar flows top to bottom, so the line limit is a height and the uniform
 				// item size is given as (height, width). A non-positive requested size falls back
 				// to the window maximum, and a non-positive maximum means no limit.
-				var buttonLines = (layout == ControlButtonLayout.LeftSidebar)
+				var buttonLines = (layout == ControlButtonLayout.RightSide)
 				                      ? flowManager.MakeLines(requisition.Height <= 0 ? maxHeight <= 0 ? Int32.MaxValue : maxHeight : requisition.Height,
 				                                              new UniformFlowSizeProvider<LinkedFlowItem<Gtk.Widget>>(minButtonHeight, minButtonWidth),
 				                                              buttons)
@@ -138,12 +138,12 @@ namespace TwoLayeredGUI.Gtk {
 				int offsetX = allocation.X;
 				int offsetY = allocation.Y;
 				switch (layout) {
-				case ControlButtonLayout.TopRightCorner:
-					// Despite the layout name, top-right buttons are centred. For example, a 300
+				case ControlButtonLayout.BottomCenter:
+					// Centred buttons are shifted by half the free space. For example, a 300
 					// wide allocation with 200 long lines shifts them by 50.
 					offsetX += (allocation.Width - maxButtonLineLength) / 2;
 					break;
-				case ControlButtonLayout.BottomRightCorner:
+				case ControlButtonLayout.BottomRight:
 					// Bottom-right buttons are pushed flush against the right edge of the
 					// allocation.
 					offsetX += allocation.Width - maxButtonLineLength;
@@ -218,13 +218,13 @@ namespace TwoLayeredGUI.Gtk {
 				throw new ArgumentNullException("basicSettings");
 			if (settings == null)
 				throw new ArgumentNullException("settings");
-			// Buttons of the toggle kind get toggle widgets only when the list holds no
-			// always-visible toggle button. Otherwise they become plain buttons.
-			var includeToggles = !settings.ControlButtons.ButtonKindList.Any(btnKind => btnKind == DefaultButtonKind.AlwaysVisibleToggleButton);
+			// ShowDetails buttons get toggle widgets only when the list holds no HideDetails
+			// button. Otherwise they become plain buttons.
+			var includeToggles = !settings.ControlButtons.ButtonKindList.Any(btnKind => btnKind == DefaultButtonKind.HideDetails);
 			var displayedWidgets = new DefinedWidget[settings.ControlButtons.Count];
 			for (int i = 0; i < displayedWidgets.Length; i++) {
 				var btn = settings.ControlButtons[i];
-				var btnWidget = (includeToggles && btn.Kind == DefaultButtonKind.ToggleButton)
+				var btnWidget = (includeToggles && btn.Kind == DefaultButtonKind.ShowDetails)
 				                    ? btn.CreateToggleControl(basicSettings)
 				                    : btn.CreateControl(basicSettings);
 				displayedWidgets[i] = new DefinedWidget(btnWidget, btn);

@@ -92,7 +92,7 @@ namespace TwoLayeredGUI.Gtk
                 // A null closing button means the window was closed by other means than a button,
                 // which counts as not confirmed.
                 if (window.ClosingButton != null)
-                    return window.ClosingButton.Kind == DefaultButtonKind.Apply;
+                    return window.ClosingButton.Kind == DefaultButtonKind.Ok;
                 else
                     return false;
             }

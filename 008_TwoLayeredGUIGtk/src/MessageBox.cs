@@ -264,7 +264,7 @@ namespace TwoLayeredGUI.Gtk
         public static ButtonDef Show(BasicSettings basicSettings, MessageBoxSettings settings)
         {
             // No window adjustment is applied.
-            return Show(basicSettings, settings, null);
+            return Show(basicSettings, settings, (Action<Gtk.Window>)null);
         }
 
         /// <summary>
@@ -278,7 +278,7 @@ namespace TwoLayeredGUI.Gtk
         public static ButtonDef Show(MessageBoxSettings settings)
         {
             // No window adjustment and default basic settings.
-            return Show(settings, null);
+            return Show(settings, (Action<Gtk.Window>)null);
         }
 
 

@@ -46,7 +46,7 @@ namespace TwoLayeredGUI.Gtk
             this.wrappingLayout.Dispose();
 
             // Prevents crashing during a bug in the GTK# layer.
-            GC.SuppressFinalize(this);
+            System.GC.SuppressFinalize(this);
 
             // Call the base object's disposal method as required.
             base.Dispose();

@@ -199,7 +199,7 @@ namespace TwoLayeredGUI.Gtk.FileSystem
 
 						var result = window.Run();						
 						
-						if (result.Kind == DefaultButtonKind.Positive)
+						if (result.Kind == DefaultButtonKind.Ok)
 						{
 							// Returns the list in its displayed order, which may be empty;
 							// cancelling falls through to null.

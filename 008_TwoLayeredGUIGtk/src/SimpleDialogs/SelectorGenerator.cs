@@ -93,19 +93,19 @@
                 private void UpdateList(ListChangeNotificationInfo info)
                 {
                     switch (info.Change) {
-                        case ListChangeKind.Insert: {
+                        case ListChangeKind.ItemInserted: {
                                 int pos = ((ListItemChangeNotificationInfo)info).Index;
                                 var wrapper = (IImmutableArray<object>)this.DialogElement.Items;
                                 this.items.InsertValue(pos, wrapper[pos]);
                                 return;
                             }
 
-                        case ListChangeKind.Remove: {
+                        case ListChangeKind.ItemRemoved: {
                                 this.items.Values.RemoveAt(((ListItemChangeNotificationInfo)info).Index);
                                 return;
                             }
 
-                        case ListChangeKind.Replace: {
+                        case ListChangeKind.ItemReplaced: {
                                 int pos = ((ListItemChangeNotificationInfo)info).Index;
                                 var wrapper = (IImmutableArray<object>)this.DialogElement.Items;
                                 // A replace is done as remove then insert at the same index, so
@@ -115,7 +115,7 @@
                                 return;
                             }
 
-                        case ListChangeKind.Reset:
+                        case ListChangeKind.ListChanged:
                             this.RefreshList();
                             return;
                     }

@@ -272,7 +272,7 @@ namespace TwoLayeredGUI.Gtk.Wizard
             }
 
             // Display the side bar for pages that need it.
-            if (page.Kind == WizardPageKind.Optional)
+            if (page.Kind == WizardPageKind.TextPage)
             {
                 // Remove the header and side bar if necessary.
                 if (pageHeader.Parent == mainLayout) {
