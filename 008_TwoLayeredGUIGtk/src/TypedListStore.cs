@@ -7,8 +7,9 @@ using Gtk;
 namespace TwoLayeredGUI.Gtk
 {
     /// <summary>
-    /// A list store of typed values: column 0 holds the value and column 1 its text, which tree
-    /// views and combo boxes show.
+    /// A list store of typed values: column 0 holds the value, wrapped in a
+    /// <see cref="NamedObject{T}"/> so that Gtk# keeps it as a managed object, and column 1 its
+    /// text, which tree views and combo boxes show.
     /// </summary>
     [CLSCompliant(false)]
     public class TypedListStore<T> : ListStore, IEnumerable<NamedObject<T>>
@@ -28,7 +29,7 @@ namespace TwoLayeredGUI.Gtk
 
         public void AddValue(T value)
         {
-            AppendValues(value, GetText(value));
+            AppendValues(new NamedObject<T>(value), GetText(value));
         }
 
         public void AddValues(IEnumerable<T> values)
@@ -41,7 +42,7 @@ namespace TwoLayeredGUI.Gtk
 
         public void InsertValue(int index, T value)
         {
-            InsertWithValues(index, value, GetText(value));
+            InsertWithValues(index, new NamedObject<T>(value), GetText(value));
         }
 
         public int Count
@@ -67,7 +68,7 @@ namespace TwoLayeredGUI.Gtk
             TreeIter iter;
             if (!IterNthChild(out iter, index))
                 throw new ArgumentOutOfRangeException("index");
-            return (T)GetValue(iter, 0);
+            return ((NamedObject<T>)GetValue(iter, 0)).Object;
         }
 
         public IEnumerator<NamedObject<T>> GetEnumerator()
@@ -77,7 +78,7 @@ namespace TwoLayeredGUI.Gtk
             {
                 do
                 {
-                    yield return new NamedObject<T>((T)GetValue(iter, 0), (string)GetValue(iter, 1));
+                    yield return (NamedObject<T>)GetValue(iter, 0);
                 } while (IterNext(ref iter));
             }
         }

@@ -25,7 +25,7 @@ namespace TwoLayeredGUI.Gtk.Wizard
                 var result = new Gtk.VBox(false, Convert.ToInt32(GtkUtilities.DefaultBasicSettings.AdjustedVControlSpacing));
                 var options = new TypedListStore<BooleanValue>();
                 foreach (var option in page.Options)
-                    options.AppendValues(option, option.Text.Text);
+                    options.AppendValues(new NamedObject<BooleanValue>(option), option.Text.Text);
                 var choiceList = new Gtk.TreeView(options) { HeadersVisible = false };
                 choiceList.AppendColumn("", new Gtk.CellRendererText(), "text", 1);
                 result.PackStart(new Gtk.Label(page.TopDesc) { Wrap = true, Xalign = 0 }, false, false, 0);
