@@ -60,7 +60,7 @@ namespace TwoLayeredGUI.WPF
 
             // Only a closing button of the affirmative kind counts as confirmation. A null
             // ClosingButton gives false.
-            return (window.ClosingButton != null) && (window.ClosingButton.Kind == DefaultButtonKind.Affirmative);
+            return (window.ClosingButton != null) && (window.ClosingButton.Kind == DefaultButtonKind.Ok);
         }
         #region Shortcut methods (BasicSettings)
 

@@ -13,7 +13,7 @@ using TwoLayeredGUI.ValueInput.Commands;
 namespace TwoLayeredGUI.WPF{[System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming","CA1709:IdentifiersShouldBeCasedCorrectly",Justification="WPF in capital letters is a very common way to write that abbreviations, as opposed to Wpf.")]public static class WPFFactory{public static FrameworkElement CreateButtonBar(this DialogBoxSettings settings,Graphics.BasicSettings basicSettings){if(settings==null)
 throw new ArgumentNullException("settings");if(basicSettings==null)
 throw new ArgumentNullException("basicSettings");if(settings.ControlButtons.Count<=0)
-return new Canvas();bool toggleButtonFollows=!settings.ControlButtons.ButtonKindList.Any(btnKind=>btnKind==DefaultButtonKind.ToggleButtonFollows);DefinedControl[] buttons=new DefinedControl[settings.ControlButtons.Count];for(int i=0;i<buttons.Length;++i){ButtonDef bt=settings.ControlButtons[i];Control element;if(toggleButtonFollows&&bt.Kind==DefaultButtonKind.ToggleButton)
+return new Canvas();bool toggleButtonFollows=!settings.ControlButtons.ButtonKindList.Any(btnKind=>btnKind==DefaultButtonKind.HideDetails);DefinedControl[] buttons=new DefinedControl[settings.ControlButtons.Count];for(int i=0;i<buttons.Length;++i){ButtonDef bt=settings.ControlButtons[i];Control element;if(toggleButtonFollows&&bt.Kind==DefaultButtonKind.ShowDetails)
 element=CreateToggleControl(bt,basicSettings);else
 element=CreateControl(bt,basicSettings);buttons[i]=new DefinedControl(element,bt);}
 // Children are added in ControlButtons order, so an index from the settings refers to the same
@@ -46,11 +46,11 @@ throw new ArgumentNullException("definition");this.element=element;this.definiti
 [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance",
 "CA1811:AvoidUncalledPrivateCode",Justification="The getter is supplied to provide a complete API, even though "+"it might not be used in the current implementation.")]public ButtonDef Definition{get{return definition;}}}
 /// <summary>
-/// Lays out the buttons through a FlowManager. Top fills horizontal rows, Bottom aligns rows to the
-/// end, and Right stacks a column aligned to the start. Any other layout value throws.
+/// Lays out the buttons through a FlowManager. BottomCenter centers horizontal rows, BottomRight aligns rows to the
+/// end, and RightSide stacks a column aligned to the start. Any other layout value throws.
 /// </summary>
 private class ButtonBar:Panel,IDetailsButton{private readonly Graphics.BasicSettings basicSettings;private readonly ControlButtonLayout layout;private readonly TwoLayeredGUI.FlowView.FlowManager<TwoLayeredGUI.FlowView.LinkedFlowItem<System.Windows.UIElement>>flowManager=new TwoLayeredGUI.FlowView.FlowManager<TwoLayeredGUI.FlowView.LinkedFlowItem<System.Windows.UIElement>>();private TwoLayeredGUI.FlowView.IFlowLines<TwoLayeredGUI.FlowView.LinkedFlowItem<System.Windows.UIElement>>buttonLines;public ButtonBar(Graphics.BasicSettings basicSettings,ControlButtonLayout layout){if(basicSettings==null)
-throw new ArgumentNullException("basicSettings");this.basicSettings=basicSettings;switch(layout){case ControlButtonLayout.Top:flowManager.Alignment=FlowAlignment.Fill;flowManager.Orientation=TwoLayeredGUI.FlowView.FlowOrientation.X;break;case ControlButtonLayout.Bottom:flowManager.Alignment=FlowAlignment.Last;flowManager.Orientation=TwoLayeredGUI.FlowView.FlowOrientation.X;break;case ControlButtonLayout.Right:flowManager.Alignment=FlowAlignment.First;flowManager.Orientation=TwoLayeredGUI.FlowView.FlowOrientation.Y;break;default:throw new System.ComponentModel.InvalidEnumArgumentException("layout",(int)layout,typeof(ControlButtonLayout));}
+throw new ArgumentNullException("basicSettings");this.basicSettings=basicSettings;switch(layout){case ControlButtonLayout.BottomCenter:flowManager.Alignment=FlowAlignment.Center;flowManager.Orientation=TwoLayeredGUI.FlowView.FlowOrientation.Horizontal;break;case ControlButtonLayout.BottomRight:flowManager.Alignment=FlowAlignment.End;flowManager.Orientation=TwoLayeredGUI.FlowView.FlowOrientation.Horizontal;break;case ControlButtonLayout.RightSide:flowManager.Alignment=FlowAlignment.Start;flowManager.Orientation=TwoLayeredGUI.FlowView.FlowOrientation.Vertical;break;default:throw new System.ComponentModel.InvalidEnumArgumentException("layout",(int)layout,typeof(ControlButtonLayout));}
 this.layout=layout;}
 /// <summary>
 /// An empty panel returns early. Otherwise Max over the lines below would run on an empty sequence
@@ -70,26 +70,26 @@ foreach(Size bt in displayButtons)
 btnSize.Width=bt.Width;if(bt.Height>btnSize.Height)
 btnSize.Height=bt.Height;}
 double availableLength;
-// For the Right layout the flow runs along Y, so the cell is swapped: the flow manager's width
+// For the RightSide layout the flow runs along Y, so the cell is swapped: the flow manager's width
 // becomes the length along the flow (90x25 turns into 25x90), and item and line spacing swap too.
 // An infinite extent becomes Int32.MaxValue so that MakeLines gets a finite bound.
-if(layout==ControlButtonLayout.Right)
+if(layout==ControlButtonLayout.RightSide)
 {flowManager.ItemSpacing=basicSettings.AdjustedVControlSpacing;flowManager.LineSpacing=basicSettings.AdjustedHControlSpacing;btnSize=new Size(btnSize.Height,btnSize.Width);availableLength=Double.IsInfinity(availableSize.Height)?Int32.MaxValue:availableSize.Height;}
 else
 {flowManager.ItemSpacing=basicSettings.AdjustedHControlSpacing;flowManager.LineSpacing=basicSettings.AdjustedVControlSpacing;availableLength=Double.IsInfinity(availableSize.Width)?Int32.MaxValue:availableSize.Width;}
 // The lines are kept for ArrangeOverride, so arranging relies on the most recent measure pass. For
-// Right, the lines are columns: their sizes add up across the width, and the longest one gives the
+// RightSide, the lines are columns: their sizes add up across the width, and the longest one gives the
 // height.
 buttonLines=flowManager.MakeLines(availableLength,new TwoLayeredGUI.FlowView.UniformFlowSizeProvider<TwoLayeredGUI.FlowView.LinkedFlowItem<System.Windows.UIElement>>(
 btnSize.Width,btnSize.Height),
-Children.Cast<UIElement>().Select(child=>new TwoLayeredGUI.FlowView.LinkedFlowItem<System.Windows.UIElement>(child)));if(layout==ControlButtonLayout.Right)
+Children.Cast<UIElement>().Select(child=>new TwoLayeredGUI.FlowView.LinkedFlowItem<System.Windows.UIElement>(child)));if(layout==ControlButtonLayout.RightSide)
 return new Size(buttonLines.Sum(line=>line.Size),buttonLines.Max(line=>line.Length));else
 return new Size(buttonLines.Max(line=>line.Length),buttonLines.Sum(line=>line.Size));}
 /// <summary>
-/// The extent along the flow direction (the height for Right) is passed on. LinkedObject is the
+/// The extent along the flow direction (the height for RightSide) is passed on. LinkedObject is the
 /// child element that was wrapped during measuring.
 /// </summary>
-protected override Size ArrangeOverride(Size finalSize){double actualOrthogonalSize=layout==ControlButtonLayout.Right?finalSize.Height:finalSize.Width;var layoutButtons=flowManager.PlaceItems(actualOrthogonalSize,buttonLines);foreach(var btn in layoutButtons)
+protected override Size ArrangeOverride(Size finalSize){double actualOrthogonalSize=layout==ControlButtonLayout.RightSide?finalSize.Height:finalSize.Width;var layoutButtons=flowManager.PlaceItems(actualOrthogonalSize,buttonLines);foreach(var btn in layoutButtons)
 btn.Item.Item.LinkedObject.Arrange(new Rect(btn.X,btn.Y,btn.Width,btn.Height));return finalSize;}
 /// <summary>
 /// Forwards the details state to every visual descendant that implements IDetailsButton.

@@ -316,9 +316,9 @@ namespace TwoLayeredGUI.Samples.SampleWPFFrontend
         private FrameworkElement CreateFlowAlignmentControl()
         {
             var result = new ExclusiveOptionPanel(
-                new BooleanValue("Start"),
-                new BooleanValue("Center"),
-                new BooleanValue("End"));
+                new BooleanValue(new AccessString("Start")),
+                new BooleanValue(new AccessString("Center")),
+                new BooleanValue(new AccessString("End")));
 
             // Two-way binding keeps both alignment panels and the FlowAlignment property in step;
             // the converter maps between the panel's selected index and the enum.

@@ -64,15 +64,15 @@ namespace TwoLayeredGUI.WPF.DialogBoxUtilities {
 			"ControlButtonLayout",
 			typeof(ControlButtonLayout),
 			typeof(DialogBoxContents),
-			new PropertyMetadata(ControlButtonLayout.Platform),
+			new PropertyMetadata(ControlButtonLayout.BottomRight),
 			val => {
 				// Only these three layouts pass validation. Any other value, for example an
 				// integer cast to the enum, makes SetValue throw an ArgumentException and the old
 				// value is kept.
 				switch ((ControlButtonLayout) val) {
-					case ControlButtonLayout.Platform:
-					case ControlButtonLayout.AllCentered:
-					case ControlButtonLayout.RightCentered:
+					case ControlButtonLayout.BottomRight:
+					case ControlButtonLayout.BottomCenter:
+					case ControlButtonLayout.RightSide:
 						return true;
 				}
 				return false;

@@ -34,7 +34,7 @@ namespace TwoLayeredGUI.WPF.FileSystem {
 			selector.Loaded += enableOK;
 			// Only a button of kind Confirm returns the path. Any other button, or closing the
 			// window, yields null.
-			return (dlg.ShowDialog().Kind == DefaultButtonKind.Confirm) ? selector.SelectedPath : null;
+			return (dlg.ShowDialog().Kind == DefaultButtonKind.Ok) ? selector.SelectedPath : null;
 		}
 
 		/// <summary>

@@ -90,23 +90,23 @@ namespace TwoLayeredGUI.WPF.SimpleDialogs
                 // index.
                 switch (info.Change)
                 {
-                    case ListChangeKind.Add:
+                    case ListChangeKind.ItemInserted:
                         {
                             var index = ((ListItemChangeNotificationInfo)info).Index;
                             this.Control.Items.Insert(index, this.DialogElement.Items[index]);
                             return;
                         }
-                    case ListChangeKind.Remove:
+                    case ListChangeKind.ItemRemoved:
                         this.Control.Items.RemoveAt(((ListItemChangeNotificationInfo)info).Index);
                         return;
-                    case ListChangeKind.Modify:
+                    case ListChangeKind.ItemReplaced:
                         {
                             var index = ((ListItemChangeNotificationInfo)info).Index;
                             this.Control.Items[index] = this.DialogElement.Items[index];
                             return;
                         }
                     // Reset rebuilds the whole list from the element.
-                    case ListChangeKind.Reset:
+                    case ListChangeKind.ListChanged:
                         this.RefreshList();
                         return;
                 }

@@ -46,7 +46,7 @@ namespace TwoLayeredGUI.WPF.SimpleDialogs
             if (toggleElement.Child != null)
                 container = new()
                 {
-                    Orientation = Orientation.Vertical
+                    Orientation = System.Windows.Controls.Orientation.Vertical
                 };
 
             var toggleControl = this.CreateToggleControl();

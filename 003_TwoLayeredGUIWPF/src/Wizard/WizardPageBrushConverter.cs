@@ -54,7 +54,7 @@ namespace TwoLayeredGUI.WPF.Wizard
                     // control background for all others.
                     case "B":
                         {
-                            if (wizardPage != null && wizardPage.Kind == WizardPageKind.Intro)
+                            if (wizardPage != null && wizardPage.Kind == WizardPageKind.TextPage)
                             {
                                 return SystemColors.WindowBrush;
                             }
@@ -67,7 +67,7 @@ namespace TwoLayeredGUI.WPF.Wizard
                     // readable on either kind of page.
                     case "F":
                         {
-                            if (wizardPage != null && wizardPage.Kind == WizardPageKind.Intro)
+                            if (wizardPage != null && wizardPage.Kind == WizardPageKind.TextPage)
                             {
                                 return SystemColors.WindowTextBrush;
                             }

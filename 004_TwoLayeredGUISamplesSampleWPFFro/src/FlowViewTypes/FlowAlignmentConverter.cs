@@ -12,8 +12,8 @@ namespace TwoLayeredGUI.Samples.SampleWPFFrontend.FlowViewTypes
         public Object Convert(Object value, Type targetType, Object parameter, System.Globalization.CultureInfo culture)
         {
             switch((FlowView.FlowAlignment)value)
-            { case FlowView.FlowAlignment.Begin: return 0;
-              case FlowView.FlowAlignment.Middle: return 1;
+            { case FlowView.FlowAlignment.Start: return 0;
+              case FlowView.FlowAlignment.Center: return 1;
               case FlowView.FlowAlignment.End: return 2;
               default: return -1;
             }
@@ -23,8 +23,8 @@ namespace TwoLayeredGUI.Samples.SampleWPFFrontend.FlowViewTypes
         {
             switch ((int)value)
             {
-                case 0: return FlowView.FlowAlignment.Begin;
-                case 1: return FlowView.FlowAlignment.Middle;
+                case 0: return FlowView.FlowAlignment.Start;
+                case 1: return FlowView.FlowAlignment.Center;
                 case 2: return FlowView.FlowAlignment.End;
                 // UnsetValue stops the binding from writing back, so positions outside 0 to 2
                 // leave the alignment unchanged.

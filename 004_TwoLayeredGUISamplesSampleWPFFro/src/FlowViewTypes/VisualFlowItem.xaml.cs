@@ -4,7 +4,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using TwoLayeredGUI.FlowView;
-using TwoLayeredGUI.Samples.SampleCore.Example;
+using static TwoLayeredGUI.Samples.SampleCore.Example;
 
 namespace TwoLayeredGUI.Samples.SampleWPFFrontend.FlowViewTypes
 {
