@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using TwoLayeredGUI.ValueInput;
 
 namespace TwoLayeredGUI
 {
@@ -81,6 +82,23 @@ namespace TwoLayeredGUI
         public static ImmutableArrayAccessor<T> ToArrayAccessor<T>(this T[] array)
         {
             return new ImmutableArrayAccessor<T>(array);
+        }
+
+        /// <summary>
+        /// Validates the value of every descriptor against the current values of all of them, so
+        /// that rules across values such as uniqueness see the others. A control without a value,
+        /// such as a selector with nothing selected, has nothing to validate.
+        /// </summary>
+        public static void ValidateAll<TControl>(this InputControlDescriptor<TControl>[] descriptors) where TControl : class
+        {
+            if (descriptors == null)
+                throw new ArgumentNullException("descriptors");
+            var snapshot = descriptors.Select(descriptor => descriptor.Link.Value).ToArray().ToArrayAccessor();
+            for (int i = 0; i < descriptors.Length; i++)
+            {
+                if (snapshot[i] != null)
+                    descriptors[i].Validate(i, snapshot);
+            }
         }
     }
 }

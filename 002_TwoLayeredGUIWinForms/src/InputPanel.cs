@@ -137,14 +137,7 @@ namespace TwoLayeredGUI.WinForms
         /// </summary>
         public void RevalidateAll()
         {
-            var snapshot = values.ToArray().ToArrayAccessor();
-            for (int i = 0; i < descriptors.Length; i++)
-            {
-                // A control without a value, such as a selector with nothing selected, has
-                // nothing to validate.
-                if (snapshot[i] != null)
-                    descriptors[i].Validate(i, snapshot);
-            }
+            descriptors.ValidateAll();
             if (ValidationResultChanged != null)
                 ValidationResultChanged(this, new ListValidatedEventArgs(errorMessages));
         }
