@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using System.Windows.Media;
 
 namespace TwoLayeredGUI.WPF
 {
@@ -68,21 +66,11 @@ namespace TwoLayeredGUI.WPF
         /// </summary>
         public void UpdateValidationResult(bool isValid)
         {
-            foreach (var element in Descendants(this).OfType<UIElement>())
+            foreach (var element in this.GetAllVisualChildren().OfType<UIElement>())
             {
                 var button = element as IDefinedButton;
                 if (button != null && button.Settings.RequiresValidInput)
                     element.IsEnabled = isValid;
-            }
-        }
-
-        private static IEnumerable<DependencyObject> Descendants(DependencyObject parent)
-        {
-            foreach (var child in LogicalTreeHelper.GetChildren(parent).OfType<DependencyObject>())
-            {
-                yield return child;
-                foreach (var descendant in Descendants(child))
-                    yield return descendant;
             }
         }
     }

@@ -17,7 +17,7 @@ namespace TwoLayeredGUI.WPF.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return ((GridLength)value).Value;
+            throw new NotSupportedException("This converter does not support conversion towards the binding source.");
         }
     }
 }

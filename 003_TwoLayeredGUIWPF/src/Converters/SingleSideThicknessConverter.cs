@@ -31,8 +31,7 @@ namespace TwoLayeredGUI.WPF.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var thickness = (Thickness)value;
-            return thickness.Left + thickness.Top + thickness.Right + thickness.Bottom;
+            throw new NotSupportedException("This converter does not support conversion towards the binding source.");
         }
     }
 }

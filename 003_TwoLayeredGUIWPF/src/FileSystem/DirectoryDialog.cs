@@ -32,7 +32,7 @@ namespace TwoLayeredGUI.WPF.FileSystem {
 			RoutedEventHandler enableOK = (sender, e) => dlg.UpdateValidationResult(selector.SelectedPath != null);
 			selector.SelectedPathChanged += enableOK;
 			selector.Loaded += enableOK;
-			// Only a button of kind Confirm returns the path. Any other button, or closing the
+			// Only a button of kind Ok returns the path. Any other button, or closing the
 			// window, yields null.
 			return (dlg.ShowDialog().Kind == DefaultButtonKind.Ok) ? selector.SelectedPath : null;
 		}

@@ -99,17 +99,4 @@ namespace TwoLayeredGUI.WPF.FileSystem
             return window.ShowDialog().Kind == DefaultButtonKind.Ok ? fileNames.Items.Cast<string>().ToArray() : null;
         }
     }
-
-    public class FileDialogProvider : IFileDialogProvider
-    {
-        public string SelectFile(FileDialogSettings settings)
-        {
-            return FileDialog.SelectFile(settings);
-        }
-
-        public string[] SelectFiles(FileDialogSettings settings)
-        {
-            return FileDialog.SelectFiles(settings);
-        }
-    }
 }

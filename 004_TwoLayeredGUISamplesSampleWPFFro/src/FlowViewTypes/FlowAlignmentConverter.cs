@@ -5,7 +5,7 @@ using System.Windows.Data;
 namespace TwoLayeredGUI.Samples.SampleWPFFrontend.FlowViewTypes
 {
     /// <summary>
-    /// Position numbers must match between Convert and ConvertBack: Begin 0, Middle 1, End 2.
+    /// Position numbers must match between Convert and ConvertBack: Start 0, Center 1, End 2.
     /// </summary>
     public class FlowAlignmentConverter : IValueConverter
     {
