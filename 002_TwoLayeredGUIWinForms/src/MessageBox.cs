@@ -75,7 +75,7 @@ namespace TwoLayeredGUI.WinForms
             // With an icon, the label wraps so that icon, 15 pixel gap and text fit into half the
             // primary screen width. On a 1920 pixel screen with a 32 pixel icon the text wraps at
             // 960 - 15 - 32 = 913 pixels.
-            messageCtl.MaximumSize = new Size(Screen.PrimaryScreen.Bounds.Width/2 - 15 - iconCtl.Width, 0);
+            messageCtl.SetWrappingMaximumSize(new Size(Screen.PrimaryScreen.Bounds.Width/2 - 15 - iconCtl.Width, 0));
             messageCtl.Left = iconCtl.Right + 15;
             // Whichever of icon and message is taller stays at the top and the shorter one is
             // centred against it. The label height read here is already the wrapped height,

@@ -533,7 +533,12 @@ namespace TwoLayeredGUI.WinForms
             protected override void CloseWindow()
             {
                 // Goes through the Closing handler, so TryCloseWindow can still veto this close.
-                form.Close();
+                // Under Mono, Close does nothing while a modal dialog keeps the form disabled, so
+                // the form is then closed once it is enabled again.
+                if (form.Enabled)
+                    form.Close();
+                else
+                    form.EnabledChanged += delegate { if (form != null && form.Enabled) form.Close(); };
             }
 
             /// <summary>

@@ -736,5 +736,21 @@ namespace TwoLayeredGUI.WinForms
 				return result;
 			}
 		}
+
+		/// <summary>
+		/// Limits an auto-sized label to a maximum size and gives it the height of its wrapped text.
+		/// </summary>
+		/// <param name="label">The label to limit.</param>
+		/// <param name="maximumSize">The label's new <see cref="Control.MaximumSize"/>.</param>
+		/// <remarks>
+		/// Under Mono, an auto-sized label outside a layout panel keeps the width limit but stays
+		/// one line tall; on .NET, the label already takes the wrapped height by itself.
+		/// </remarks>
+		public static void SetWrappingMaximumSize(this Label label, Size maximumSize)
+		{
+			label.MinimumSize = Size.Empty;
+			label.MaximumSize = maximumSize;
+			label.MinimumSize = new Size(0, label.GetPreferredSize(maximumSize).Height);
+		}
 	}
 }

@@ -41,6 +41,22 @@ namespace TwoLayeredGUI.WinForms.Tests
         }
 
         [Fact]
+        public void LongMessageWrapsOntoSeveralLines()
+        {
+            Ui.Run(() =>
+            {
+                Label message = null;
+                Ui.OnNextForm(form =>
+                {
+                    message = Ui.Find<Label>(form, label => label.Text.StartsWith("Lorem"));
+                    Ui.Click(Ui.Button(form, "Close"));
+                });
+                MessageBox.Show(Example.GetLongMessage());
+                Assert.True(message.Height >= 3 * message.Font.Height, "height " + message.Height);
+            });
+        }
+
+        [Fact]
         public void DetailsButtonShowsAndHidesTheExceptionDetails()
         {
             Ui.Run(() =>

@@ -88,11 +88,11 @@ namespace TwoLayeredGUI.WinForms.Wizard {
 				text.Top = title.Bottom + Convert.ToInt32(bS.AdjustedVControlSpacing);
 
 				// Maximize the size of the text.
-				text.MaximumSize = GetTextMaximumSize(parent, text);
+				text.SetWrappingMaximumSize(GetTextMaximumSize(result, text));
 				// Without recomputing on resize, an auto-sized label would keep the old limit and
 				// stop wrapping or overflow the new area.
 				result.SizeChanged += delegate {
-					text.MaximumSize = GetTextMaximumSize(parent, text);
+					text.SetWrappingMaximumSize(GetTextMaximumSize(result, text));
 				};
 			}
 

@@ -45,6 +45,7 @@ namespace TwoLayeredGUI.WinForms.Wizard
             headerTitle.Font = headerTitleFont;
             pageHeader.Controls.Add(headerTitle);
             pageHeader.Controls.Add(headerDescription);
+            pageHeader.SizeChanged += (sender, e) => WrapHeaderDescription();
             pageHeader.Paint += (sender, e) => PaintBackground(e.Graphics, pageHeader, headerBackground ?? DefaultHeaderBackground);
             sideBar.Paint += (sender, e) => PaintBackground(e.Graphics, sideBar, sideBarBackground ?? DefaultSideBarBackground);
             // A line separates the buttons from the page.
@@ -228,10 +229,16 @@ namespace TwoLayeredGUI.WinForms.Wizard
             pageHeader.Visible = !textPage;
             headerTitle.Text = page.Title;
             headerDescription.Text = page.Description;
+            WrapHeaderDescription();
             contentsPane.BackColor = textPage ? textBackColor : settingsBackColor;
             sideBar.Invalidate();
             pageHeader.Invalidate();
             return contentsPane;
+        }
+
+        private void WrapHeaderDescription()
+        {
+            headerDescription.SetWrappingMaximumSize(new Size(pageHeader.Width - 2 * headerDescription.Left, 0));
         }
 
         private void UpdatePageColor()

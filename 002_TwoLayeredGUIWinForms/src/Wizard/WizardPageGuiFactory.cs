@@ -162,13 +162,13 @@ namespace TwoLayeredGUI.WinForms.Wizard
 							// A maximum width equal to the panel width with a height of 0 makes
 							// the auto-sized label wrap without a height limit. Its Height is then
 							// read after wrapping.
-							lTopDesc.MaximumSize = new Size(result.Width, 0);
+							lTopDesc.SetWrappingMaximumSize(new Size(result.Width, 0));
 							descHeight = lTopDesc.Height + Convert.ToInt32(WinFormsUtilities.DefaultBasicSettings.AdjustedVControlSpacing);
 						}
 
 						if (lBottomDesc != null)
 						{
-							lBottomDesc.MaximumSize = new Size(result.Width, 0);
+							lBottomDesc.SetWrappingMaximumSize(new Size(result.Width, 0));
 							footDescHeight = lBottomDesc.Height + Convert.ToInt32(WinFormsUtilities.DefaultBasicSettings.AdjustedVControlSpacing);
 							// The bottom label sits flush with the panel's lower edge, and its
 							// spacing is reserved between it and the list.
