@@ -214,8 +214,18 @@ namespace TwoLayeredGUI.Gtk
 		
 		void ExecuteDefaultAction ()
 		{
-			if (defaultButton != null)
-				ClosingButton = defaultButton;
+			// Return does just what clicking the default button would do, so an insensitive
+			// default button ignores it.
+			foreach (Widget w in GtkUtilities.AllTypedChildren (this, true))
+			{
+				var dButt = w as IDefinedButton;
+				if (dButt != null && dButt.Settings == defaultButton)
+				{
+					if (w.Sensitive)
+						((Button)w).Click ();
+					return;
+				}
+			}
 		}
 		
 		void ExecuteCancelAction ()

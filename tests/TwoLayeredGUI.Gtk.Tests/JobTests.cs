@@ -73,6 +73,9 @@ namespace TwoLayeredGUI.Gtk.Tests
                 {
                     var ok = Ui.Button(window, "OK");
                     okStates.Add(ok.Sensitive);
+                    // Return must not confirm the invalid values either.
+                    Ui.PressKey(ok, Gdk.Key.Return);
+                    okStates.Add(window.Visible);
                     Ui.Find<Entry>(window, entry => !(entry is SpinButton)).Text = "Fine";
                     Ui.Find<SpinButton>(window, spin => true).Value = 4;
                     okStates.Add(ok.Sensitive);
@@ -80,7 +83,7 @@ namespace TwoLayeredGUI.Gtk.Tests
                 });
                 object[] values;
                 Assert.True(InputBox.Show(Example.GetValidatedInput(), out values));
-                Assert.Equal(new[] { false, true }, okStates);
+                Assert.Equal(new[] { false, true, true }, okStates);
                 Assert.Equal(new object[] { "Fine", 4 }, values);
             });
         }

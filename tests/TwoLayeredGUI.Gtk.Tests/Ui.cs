@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading;
 using Gtk;
 using TwoLayeredGUI.Gtk;
@@ -95,6 +96,20 @@ namespace TwoLayeredGUI.Gtk.Tests
             while (Application.EventsPending())
                 Application.RunIteration();
             return All(root).OfType<T>().OrderBy(widget => widget.Allocation.Y).ToArray();
+        }
+
+        [DllImport("libgtk-x11-2.0.so.0")]
+        private static extern bool gtk_test_widget_send_key(IntPtr widget, uint keyval, Gdk.ModifierType modifiers);
+
+        /// <summary>
+        /// Presses and releases a key in the widget's window as the keyboard would, and handles
+        /// the events.
+        /// </summary>
+        public static void PressKey(Widget widget, Gdk.Key key)
+        {
+            gtk_test_widget_send_key(widget.Handle, (uint)key, 0);
+            while (Application.EventsPending())
+                Application.RunIteration();
         }
 
         public static T Find<T>(Widget root, Func<T, bool> predicate) where T : Widget
