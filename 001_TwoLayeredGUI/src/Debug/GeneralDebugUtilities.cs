@@ -22,7 +22,9 @@ namespace TwoLayeredGUI.Debug
         throw new ArgumentNullException("type");
       }
 
-      StringBuilder sb = new StringBuilder(type.AssemblyQualifiedName);
+      StringBuilder sb = new StringBuilder(type.IsGenericParameter
+        ? type.Name
+        : (type.IsGenericType ? type.GetGenericTypeDefinition() : type).AssemblyQualifiedName);
 
       Type[] genericArguments = type.GetGenericArguments();
       if (genericArguments.Length > 0)
@@ -51,7 +53,7 @@ namespace TwoLayeredGUI.Debug
           }
           else
           {
-            sb.Append(genericArguments[i].AssemblyQualifiedName);
+            sb.Append(genericArguments[i].AssemblyQualifiedName ?? genericArguments[i].Name);
           }
 
           if (genericArguments[i].IsGenericParameter)
