@@ -35,7 +35,7 @@ namespace TwoLayeredGUI.FileSystem
             {
                 // The output has no anchors, so a match can occur anywhere within a name unless
                 // the caller adds "^" and "$". Example: [*][".txt"] gives ".*\.txt".
-                return (prefix ?? "") + (wildcardPart.AnyNumber ? ".*" : ".?");
+                return (prefix ?? "") + (wildcardPart.AnyNumber ? ".*" : ".");
             }
 
             // RejectPart always throws, so null is never actually returned.
