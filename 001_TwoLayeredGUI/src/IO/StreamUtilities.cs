@@ -159,6 +159,7 @@ namespace TwoLayeredGUI.IO
                 // ReadBytes can return fewer bytes at the end of the stream. The loop keeps count
                 // using the real number read.
                 byte[] read = reader.ReadBytes(Math.Min(COPY_SIZE, length));
+                if (read.Length == 0) throw new EndOfStreamException();
                 memory.Write(read, 0, read.Length);
                 length -= read.Length;
             }
