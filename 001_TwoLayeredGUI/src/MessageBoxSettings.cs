@@ -295,6 +295,7 @@ namespace TwoLayeredGUI
             this.detailsFont = new Font(GenericFont.Monospace);
             if (buttons.Any())
             {
+                this.ControlButtons.Clear();
                 this.ControlButtons.AddRange(buttons);
             }
             else if (this.ControlButtons.IsEmpty())
@@ -336,6 +337,7 @@ namespace TwoLayeredGUI
             this.detailsFont = new Font(GenericFont.Monospace);
             if (buttons.Any())
             {
+                this.ControlButtons.Clear();
                 this.ControlButtons.AddRange(buttons);
             }
             else if (this.ControlButtons.IsEmpty())

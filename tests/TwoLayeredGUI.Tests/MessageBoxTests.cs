@@ -50,6 +50,9 @@ namespace TwoLayeredGUI.Tests
             Assert.True(settings.HideDetails);
             Assert.False(settings.ControlButtons[1].IsCloseButton);
             Assert.Equal(0, settings.FindCancelControlButton());
+
+            var fromTemplate = new MessageBoxSettings(settings, new InvalidOperationException("again"), ButtonDef.OkButton);
+            Assert.Equal(new[] { DefaultButtonKind.Ok }, fromTemplate.ControlButtons.ButtonKindList.ToArray());
         }
 
         [Fact]
