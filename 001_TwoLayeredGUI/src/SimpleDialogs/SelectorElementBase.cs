@@ -67,7 +67,7 @@ namespace TwoLayeredGUI.SimpleDialogs {
 			set {
 				if(ignoreSelectionChanges) { return; }
 
-				if(selectedIndex < -1 || selectedIndex >= Items.Count) {
+				if(value < -1 || value >= Items.Count) {
 					throw new ArgumentOutOfRangeException("value");
 				}
 
