@@ -132,8 +132,8 @@ namespace TwoLayeredGUI.ValueInput {
 				throw new InvalidOperationException(string.Format(CultureInfo.InvariantCulture, "{0} is not a CLI enumeration type.", typeof(T)));
 			var res = new EnumValue<T>(text, initialValue, validators);
 			// Enum.GetValues yields one entry per declared name; enums with two names for the same
-			// underlying value would hit the duplicate check in Add and throw.
-			foreach(var value in System.Enum.GetValues(typeof(T)).Cast<T>())
+			// underlying value are reduced to a single entry so the duplicate check in Add passes.
+			foreach(var value in System.Enum.GetValues(typeof(T)).Cast<T>().Distinct())
 				res.AddValueWithDisplayName(value, System.Enum.GetName(typeof(T), value));
 			return res;
 		}
