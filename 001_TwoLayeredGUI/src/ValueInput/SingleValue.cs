@@ -53,7 +53,7 @@ namespace TwoLayeredGUI.ValueInput {
             // Keeps MinValue never above MaxValue: setting min 150 against max 100 moves the max
             // to 150 as well.
             set {
-                if(value != this.minValue) {
+                if(!value.Equals(this.minValue)) {
                     this.OnPropertyChanging(new System.ComponentModel.PropertyChangingEventArgs("MinValue"));
                     this.minValue = value;
                     // The nested MaxValue set raises its own change events before this MinValue
@@ -71,7 +71,7 @@ namespace TwoLayeredGUI.ValueInput {
             // Lowering the maximum below the minimum drags the minimum down with it, e.g. max -5
             // with min 0 gives -5 to -5.
             set {
-                if(value != this.maxValue) {
+                if(!value.Equals(this.maxValue)) {
                     this.OnPropertyChanging(new System.ComponentModel.PropertyChangingEventArgs("MaxValue"));
                     this.maxValue = value;
                     this.MinValue = Math.Min(this.minValue, this.maxValue);
