@@ -76,6 +76,7 @@ namespace TwoLayeredGUI.Wizard
                 propertyChanging(this, e);
         }
 
+        [NonSerialized]
         private PropertyChangingEventHandler propertyChanging;
 
         public event PropertyChangingEventHandler PropertyChanging
@@ -116,6 +117,7 @@ namespace TwoLayeredGUI.Wizard
                 propertyChanged(this, e);
         }
 
+        [NonSerialized]
         private PropertyChangedEventHandler propertyChanged;
 
         public event PropertyChangedEventHandler PropertyChanged
