@@ -57,8 +57,10 @@ namespace TwoLayeredGUI.Wizard
 
             // Both maps of the new instance start empty, so adding copyFrom's entries cannot
             // collide with existing keys.
-            typedFactories.AddRange(copyFrom.typedFactories);
-            untypedFactories.AddRange(copyFrom.untypedFactories);
+            foreach(KeyValuePair<Type, IDictionary<Type, Type>> pair in copyFrom.typedFactories)
+                typedFactories[pair.Key] = new Dictionary<Type, Type>(pair.Value);
+            foreach(KeyValuePair<Type, IList<OpenPageType>> pair in copyFrom.untypedFactories)
+                untypedFactories[pair.Key] = new List<OpenPageType>(pair.Value);
         }
         #endregion
         #region Methods
