@@ -51,12 +51,13 @@ namespace TwoLayeredGUI.Tests
             public int StoredChoice = -1;
         }
 
-        private static WizardRunner<TSettings, object> Launch<TSettings>(Wizard<TSettings> wizard, TSettings settings) where TSettings : class
+        private static WizardRunner<TSettings, object> Launch<TSettings>(Wizard<TSettings> wizard, TSettings settings,
+            WizardRunner<TSettings, object> runner = null) where TSettings : class
         {
             var directory = new WizardGuiFactoryDirectory<object>();
             directory.Add(typeof(TextPage<>), typeof(ScriptedPageFactory<>));
             directory.Add(typeof(ChoicePage<>), typeof(ScriptedPageFactory<>));
-            var runner = new WizardRunner<TSettings, object>(page => new object());
+            runner = runner ?? new WizardRunner<TSettings, object>(page => new object());
             runner.LaunchWizard(wizard, settings, directory);
             return runner;
         }
@@ -139,6 +140,31 @@ namespace TwoLayeredGUI.Tests
             PageScript.Release();
             Assert.False(runner.IsWizardActive);
             Assert.Equal(new[] { "canceled" }, events);
+        }
+
+        [Fact]
+        public void AMoveThatWasRefusedEndsWithItsWizard()
+        {
+            var runner = Launch(new Wizard<Answers>(new TextPage<Answers>("Busy", ""), new TextPage<Answers>("Then", "")), new Answers());
+            PageScript.RefuseLeaving = true;
+            Assert.False(runner.NextPage());
+
+            PageScript.RefuseLeaving = false;
+            Launch(new Wizard<Answers>(new TextPage<Answers>("A", ""), new TextPage<Answers>("B", "")), new Answers(), runner);
+            Assert.Equal("A", runner.CurrentPage.Title);
+            Assert.True(runner.NextEnabled);
+        }
+
+        [Fact]
+        public void AWizardWithoutPagesIsCanceledAtOnce()
+        {
+            var canceled = false;
+            var runner = new WizardRunner<Answers, object>(page => new object());
+            runner.WizardCanceled += (sender, e) => canceled = true;
+
+            Launch(new Wizard<Answers>(), new Answers(), runner);
+            Assert.True(canceled);
+            Assert.False(runner.IsWizardActive);
         }
     }
 }

@@ -121,7 +121,16 @@ namespace TwoLayeredGUI.Wizard
 					EnterPage();
 
 				else
-					CancelWizard();
+				{
+					if (WizardFinished != null)
+						WizardFinished(this, new EventArgs());
+
+					if (WizardCanceled != null)
+						WizardCanceled(this, new EventArgs());
+
+					currentSettings = null;
+					this.factoryDirectory = null;
+				}
 			}
 
 			DoUpdateButtonStates();
@@ -315,6 +324,8 @@ namespace TwoLayeredGUI.Wizard
 
 		private void FinalizeState()
 		{
+			leavingPageReason = LeavingPageReason.None;
+
 			while (!wizardState.IsEmpty())
 				wizardState.Pop().Dispose();
 		}
