@@ -79,10 +79,9 @@ namespace TwoLayeredGUI.Wizard
 			// while T is still an open generic parameter.
 			for (Type type = pageType; type != null; type = type.BaseType)
 			{
-				// GetGenericTypeDefinition throws for a non-generic type, so a non-generic class
-				// in the chain ends the search with that exception instead of the
-				// ArgumentException below.
-				if (type.GetGenericTypeDefinition() == genericBaseType)
+				// GetGenericTypeDefinition throws for a non-generic type, so non-generic classes
+				// in the chain are skipped.
+				if (type.IsGenericType && type.GetGenericTypeDefinition() == genericBaseType)
 				{
 					if (type.ContainsGenericParameters)
 						return null;
@@ -110,9 +109,9 @@ namespace TwoLayeredGUI.Wizard
 			
 			foreach (Type type in factoryType.GetInterfaces())
 			{
-				// The same rule as above applies: a non-generic interface on the factory type
-				// makes GetGenericTypeDefinition throw.
-				if (type.GetGenericTypeDefinition() == genericInterfaceType)
+				// The same rule as above applies: non-generic interfaces on the factory type
+				// are skipped.
+				if (type.IsGenericType && type.GetGenericTypeDefinition() == genericInterfaceType)
 				{
 					Type[] interfaceGenericArguments = type.GetGenericArguments();
 					
