@@ -155,7 +155,9 @@ namespace TwoLayeredGUI.WinForms.Wizard {
 				}
 				finally {
 					// Close and dispose the dialog that's been created.
-					currentDialog.Dispose();
+					if(currentDialog != null) {
+						currentDialog.Dispose();
+					}
 					// currentDialog is nulled here, but display keeps pointing at the finished
 					// display until the next launch.
 					currentDialog = null;
