@@ -79,6 +79,8 @@ namespace TwoLayeredGUI.WPF.SimpleDialogs
                             var newBitmap = (IBitmapProvider?)propertyInfo.NewValue;
                             if (newBitmap is not null)
                                 this.Control.Source = WPFUtilities.LoadBitmap(newBitmap);
+                            else
+                                this.Control.Source = null;
                             this.UpdateSize();
                             return;
                         case "PixelWidth":
