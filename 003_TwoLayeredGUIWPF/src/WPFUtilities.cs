@@ -854,6 +854,7 @@ namespace TwoLayeredGUI.WPF
 				result.CacheOption = BitmapCacheOption.OnLoad;
 				result.StreamSource = stream;
 				result.EndInit();
+				result.Freeze();
 				return result;
 			}
 		}
