@@ -83,6 +83,7 @@ namespace TwoLayeredGUI.Gtk
 		public void Clear ()
 		{
 			cells.Clear ();
+			insertionIndex = 0;
 		}
 		
 		/// <summary>
