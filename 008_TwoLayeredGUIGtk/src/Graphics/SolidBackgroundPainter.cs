@@ -28,9 +28,12 @@ namespace TwoLayeredGUI.Gtk.Graphics
 			if (gc == null) throw new ArgumentNullException("gc");
 			if (element == null) throw new ArgumentNullException("element");
 
-			// The color goes into gc.Background, and the gc keeps that value after this call.
-			gc.Background = color;
-			drawable.DrawRectangle(gc, true, rect);
+			// The color goes into the foreground of a gc of its own, since the gc passed in is
+			// often a style gc that other widgets share.
+			using (var fillGc = new Gdk.GC(drawable)) {
+				fillGc.RgbFgColor = color;
+				drawable.DrawRectangle(fillGc, true, rect);
+			}
 		}
 	}
 }
