@@ -352,10 +352,10 @@ namespace TwoLayeredGUI.Gtk
 			var context = widget.PangoContext;
 			if (context == null)
 				throw new ArgumentException("The widget does not have a Pango context.");
-			// The font metrics are in Pango units, not pixels, and the metrics object is disposed
-			// once the sum is read.
+			// The font metrics are in Pango units, so the sum is converted to pixels, and the
+			// metrics object is disposed once the sum is read.
 			using (var metrics = context.GetMetrics(font, null))
-				return metrics.Ascent + metrics.Descent;
+				return Convert.ToInt32((metrics.Ascent + metrics.Descent) / Pango.Scale.PangoScale);
 		}
 		/// <summary>
 		/// All Gtk.AttachOptions values OR-ed into one.
