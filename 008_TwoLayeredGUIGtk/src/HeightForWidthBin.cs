@@ -46,7 +46,7 @@ namespace TwoLayeredGUI.Gtk
 		private int previousWidth = -1;
 		protected sealed override void OnSizeRequested(ref Requisition requisition) {
 			requisition = GetContentsRequisition();
-			if (previousWidth != requisition.Width) {
+			if (previousWidth != requisition.Width || HeightRequest != requisition.Height) {
 				previousWidth = requisition.Width;
 				// The width request is capped by MinContentsWidth, so the parent may give the bin
 				// less than its contents ask for; the height then follows the width.
@@ -55,12 +55,12 @@ namespace TwoLayeredGUI.Gtk
 		}
 		private int lastAllocatedWidth = -1;
 		protected sealed override void OnSizeAllocated(Gdk.Rectangle allocation) {
-			// Contents are laid out again only when the width changes, and the resize queued
-			// afterwards asks for the new height. Changes in height alone do not trigger this,
-			// which keeps the loop from running again and again.
+			// A resize is queued only when the width changes, and it asks for the new height.
+			// Changes in height alone do not queue it, which keeps the loop from running again
+			// and again.
+			AssignAllocation(allocation);
 			if (lastAllocatedWidth != allocation.Width) {
 				lastAllocatedWidth = allocation.Width;
-				AssignAllocation(allocation);
 				QueueResize();
 			}
 			base.OnSizeAllocated(allocation);
