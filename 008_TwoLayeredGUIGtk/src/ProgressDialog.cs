@@ -831,16 +831,16 @@ namespace TwoLayeredGUI.Gtk
 								// Example: Minimum 0, Maximum 200 and Progress 50 give range 200
 								// and fraction 0.25, while Progress 200 or more is clamped to 1,
 								// since a ProgressBar fraction lies between 0 and 1. With a range
-								// of 0, any non-negative Progress takes this branch, so the
+								// of 0, any Progress not below Minimum takes this branch, so the
 								// division below is not reached for it.
-								if (Progress >= range)
+								if (Progress - Minimum >= range)
 								{
 									// Make sure that the progress bar shows completion.
 									pbProgress.Fraction = 1;
 								}
 								else
 								{
-									pbProgress.Fraction = (double)Progress / range;
+									pbProgress.Fraction = (double)(Progress - Minimum) / range;
 								}
 
 								// Use formatting as specified by the dialog settings.
