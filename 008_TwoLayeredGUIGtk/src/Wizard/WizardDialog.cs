@@ -283,7 +283,8 @@ namespace TwoLayeredGUI.Gtk.Wizard
 				{
 					// The window is always destroyed, even when Run or the setup throws, but the
 					// display field keeps its reference until the next launch.
-					currentDialog.Destroy();
+					if (currentDialog != null)
+						{ currentDialog.Destroy(); }
 					currentDialog = null;
 				}
 			}
