@@ -162,6 +162,7 @@ namespace TwoLayeredGUI.ValueInput
 				this.propertyChanging(this, e);
 		}
 		
+		[NonSerialized]
 		private PropertyChangingEventHandler propertyChanging;
 		
 		/// <summary>
@@ -183,6 +184,7 @@ namespace TwoLayeredGUI.ValueInput
 				this.propertyChanged(this, e);
 		}
 		
+		[NonSerialized]
 		private PropertyChangedEventHandler propertyChanged;
 		
 		/// <summary>
