@@ -121,16 +121,7 @@ namespace TwoLayeredGUI.Wizard
 					EnterPage();
 
 				else
-				{
-					if (WizardFinished != null)
-						WizardFinished(this, new EventArgs());
-
-					if (WizardCanceled != null)
-						WizardCanceled(this, new EventArgs());
-
-					currentSettings = null;
-					this.factoryDirectory = null;
-				}
+					EndCanceledWizard();
 			}
 
 			DoUpdateButtonStates();
@@ -306,6 +297,17 @@ namespace TwoLayeredGUI.Wizard
 			if (!LeavePage(LeavingPageReason.Canceled))
 				return false;
 
+			EndCanceledWizard();
+
+			return true;
+		}
+
+		/// <summary>
+		/// Reports the wizard as canceled and releases its state. A launch that finds no page
+		/// comes here directly, since there is no page to leave.
+		/// </summary>
+		private void EndCanceledWizard()
+		{
 			if (WizardFinished != null)
 				WizardFinished(this, new EventArgs());
 
@@ -318,8 +320,6 @@ namespace TwoLayeredGUI.Wizard
 			this.factoryDirectory = null;
 
 			DoUpdateButtonStates();
-
-			return true;
 		}
 
 		private void FinalizeState()
