@@ -22,9 +22,8 @@ namespace TwoLayeredGUI.Debug
         throw new ArgumentNullException("type");
       }
 
-      StringBuilder sb = new StringBuilder(type.IsGenericParameter
-        ? type.Name
-        : (type.IsGenericType ? type.GetGenericTypeDefinition() : type).AssemblyQualifiedName);
+      StringBuilder sb = new StringBuilder(
+        (type.IsGenericType ? type.GetGenericTypeDefinition() : type).AssemblyQualifiedName ?? type.Name);
 
       Type[] genericArguments = type.GetGenericArguments();
       if (genericArguments.Length > 0)
