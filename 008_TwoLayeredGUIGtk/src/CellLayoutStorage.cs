@@ -65,15 +65,11 @@ namespace TwoLayeredGUI.Gtk
 			if(index < 0)
 				throw new ArgumentException ("The given cell renderer has not yet been packed into this cell layout.");
 			
-			// Position counts in the list before removal; after removing a cell below the target,
-			// everything shifts down by one.
+			// Position is the cell's index once it has moved. Example: with cells A,B,C, moving A
+			// to 1 gives B,A,C.
 			int targetIndex = position;
 			if (targetIndex == index)
 				return; // nop
-			// Example: with cells A,B,C, moving A to 2 removes it first, so it is inserted at 1,
-			// giving B,A,C.
-			if (targetIndex > index)
-				targetIndex--;
 			
 			var storedCell = cells[index];
 			cells.RemoveAt (index);

@@ -280,6 +280,23 @@ namespace TwoLayeredGUI.Gtk.Tests
         }
 
         [Fact]
+        public void CellLayoutStorageMovesACellToTheGivenIndex()
+        {
+            Ui.Run(() =>
+            {
+                CellRenderer a = new CellRendererText(), b = new CellRendererText(), c = new CellRendererText();
+                var layout = new CellLayoutStorage();
+                layout.PackStart(a, true);
+                layout.PackStart(b, true);
+                layout.PackStart(c, true);
+                layout.Reorder(a, 1);
+                Assert.Equal(new[] { b, a, c }, layout.Cells);
+                layout.Reorder(b, 2);
+                Assert.Equal(new[] { a, c, b }, layout.Cells);
+            });
+        }
+
+        [Fact]
         public void ExtensionUtilitiesWorkThroughTheProvider()
         {
             Ui.Run(() =>
