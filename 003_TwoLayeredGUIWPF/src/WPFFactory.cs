@@ -257,7 +257,7 @@ Changed(this,new EventArgs());};}
 public object Value
 {get{float value;if(float.TryParse(control.Text,out value))
 return value;else
-return 0;}set
+return 0f;}set
 {control.Text=(value??"").ToString();}}public event EventHandler Changed;}
 private class EnumInputLink<T>:IInputControlLink{private readonly ComboBox control;public EnumInputLink(ComboBox control)
 {if(control==null)
