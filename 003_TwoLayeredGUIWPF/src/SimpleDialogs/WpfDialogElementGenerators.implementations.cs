@@ -76,9 +76,9 @@ namespace TwoLayeredGUI.WPF.SimpleDialogs
         }
 
         /// <summary>
-        /// Aligns a label to the top when it is more than 1.6 times the height of its control. For
-        /// example, a 40-pixel label beside a 20-pixel control is aligned to the top, while a
-        /// 30-pixel label stays centred. Non-double inputs leave the current value unchanged.
+        /// Aligns a label to the top when its control is more than 1.6 times the label's height. For
+        /// example, a 20-pixel label beside a 40-pixel control is aligned to the top, while one
+        /// beside a 30-pixel control stays centred. Non-double inputs leave the current value unchanged.
         /// </summary>
         private sealed class LabelVAlignmentConverter : IMultiValueConverter
         {
@@ -86,9 +86,9 @@ namespace TwoLayeredGUI.WPF.SimpleDialogs
             {
                 if (values != null && values.Length >= 2 && values[0] is double && values[1] is double)
                 {
-                    var control = (double)values[0];
-                    var label = (double)values[1];
-                    if (label > control * 1.6) return VerticalAlignment.Top;
+                    var label = (double)values[0];
+                    var control = (double)values[1];
+                    if (control > label * 1.6) return VerticalAlignment.Top;
                     else return VerticalAlignment.Center;
                 }
                 else
@@ -154,7 +154,7 @@ namespace TwoLayeredGUI.WPF.SimpleDialogs
                         {
                             ((FrameworkElement)child.Label).HorizontalAlignment = HorizontalAlignment.Left;
                             // The inputs must be bound in the order the converter reads them:
-                            // control height first, then label height.
+                            // label height first, then control height.
                             var binding = new MultiBinding { Converter = lvaConverter };
                             binding.Bindings.Add(new Binding("ActualHeight") { Source = child.Label });
                             binding.Bindings.Add(new Binding("ActualHeight") { Source = child.Element });
